@@ -107,6 +107,17 @@ public class GameControl : MonoBehaviour {
 	
 	public void ShowBanner()
 	{
+		if (registerdBanners.ContainsKey(sceneBannerId))
+		{
+			GoogleMobileAdBanner zma = registerdBanners[sceneBannerId];
+			if (zma.IsLoaded){
+				if (!zma.IsOnScreen){
+					zma.Show();
+				}
+			}else{
+				zma.ShowOnLoad = true;
+			}
+		}
 	}
 
 	public string sceneBannerId{

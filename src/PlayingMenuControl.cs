@@ -14,7 +14,7 @@ public class PlayingMenuControl : MonoBehaviour {
 		if(PauseMenuPanel.alpha == 1F)
 		{
 			PauseMenuPanel.alpha = 0f;
-			Blend.SetActive(true);
+			Blend.SetActive(false);
 			GameControl.gamestate = GameState.Playing;
 			Time.timeScale = 1;
 		}
@@ -68,8 +68,8 @@ public class PlayingMenuControl : MonoBehaviour {
 		ShopMenuPanel.alpha = 0F;
 		ShopKeeper.SetActive(false);
 		GameOverMenuPanel.alpha = 1F;
-		GameObject.FindGameObjectWithTag("CurrentScore").GetComponent<UIPanel>().alpha = 0F;
-		GameObject.FindGameObjectWithTag("BestScore").GetComponent<UIPanel>().alpha = 0f;
+		GameObject.FindGameObjectWithTag("CurrentScore").GetComponent<UIPanel>().alpha = 1F;
+		GameObject.FindGameObjectWithTag("BestScore").GetComponent<UIPanel>().alpha = 1f;
 
 
 	}
