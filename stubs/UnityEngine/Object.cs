@@ -41,7 +41,7 @@ namespace UnityEngine
 			copy.transform.position = position;
 			copy.transform.rotation = rotation;
 			foreach (var pair in map)
-				if (pair.Value is MonoBehaviour) Engine.Prepare((MonoBehaviour)pair.Value, false);
+				if (pair.Value is MonoBehaviour && ((Component)pair.Value).gameObject.activeInHierarchy) Engine.Prepare((MonoBehaviour)pair.Value, false);
 			return copy;
 		}
 
