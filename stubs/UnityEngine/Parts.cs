@@ -29,14 +29,12 @@ namespace UnityEngine
 	public class Animator : Behaviour
 	{
 		internal float stateTime;
-		internal int state;
 		Dictionary<string, bool> bools; // made on first use, so that each copy of a prefab has its own
 
 		public static int StringToHash(string name) { return name.GetHashCode(); }
 
 		public void Play(int stateNameHash)
 		{
-			state = stateNameHash;
 			stateTime = 0;
 		}
 
@@ -70,7 +68,7 @@ namespace UnityEngine
 			get
 			{
 				Vector3 size = (object)sprite == null ? Vector3.zero : Vector3.Scale(sprite.size, transform.lossyScale);
-				return new Bounds { center = transform.position, size = size };
+				return new Bounds { size = size };
 			}
 		}
 	}
