@@ -93,6 +93,8 @@ public static class Program
 			Console.WriteLine("  {0} {1} {2}", r.name, r.sprite.name, r.transform.position);
 		foreach (UISprite s in UnityEngine.Object.FindObjectsOfType<UISprite>().Where(s => !string.IsNullOrEmpty(s.spriteName)))
 			Console.WriteLine("  {0} {1} {2}", s.name, s.spriteName, s.transform.localPosition);
+		foreach (Camera c in UnityEngine.Object.FindObjectsOfType<Camera>())
+			Console.WriteLine("  camera {0} rect=({1:0.00}, {2:0.00}, {3:0.00}, {4:0.00}) size={5:0.00}", c.name, c.rect.x, c.rect.y, c.rect.width, c.rect.height, c.orthographicSize);
 		foreach (UIPanel p in UnityEngine.Object.FindObjectsOfType<UIPanel>().Where(p => p.alpha == 1))
 			Console.WriteLine("  panel {0}", p.name);
 	}

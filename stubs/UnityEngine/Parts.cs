@@ -75,7 +75,7 @@ namespace UnityEngine
 
 	public static class Resources
 	{
-		public const float PixelsPerUnit = 100f;
+		const float PixelsPerUnit = 100f;
 
 		// The PNG files in Resources/<path>/ beside the program, in name order, each sized from its pixels.
 		public static T[] LoadAll<T>(string path) where T : Object
