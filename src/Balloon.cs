@@ -97,10 +97,11 @@ public class Balloon : MonoBehaviour {
 		//更新连接线的位置
 		UpdateLine();
 		
-		//给气球添加一个距离连接关节的组件
-		Dj = this.gameObject.AddComponent<DistanceJoint2D>();
+		//气球的距离连接关节，敌人已把它连到自己身上
+		Dj = GetComponent<DistanceJoint2D>();
 		Vector2 v = Dj.connectedAnchor;
 		v.Set(0, Targetenemy.Headpos.transform.localPosition.y);
+		Dj.connectedAnchor = v;
 		
 		// The joint holds the balloon at the length measured here.
 		Dj.distance = Dist;
@@ -171,8 +172,9 @@ public class Balloon : MonoBehaviour {
 		while (m_anim.GetCurrentAnimatorStateInfo(0).normalizedTime < 0.475f);
 		//当动画播放完了，将动画状态开关改为假
 		m_anim.enabled = false;
-		//将敌人被气击中的方法开始，找到敌人控制脚本，执行方法
-		Targetenemy.BallPop();
+		//将敌人被气击中的方法开始，找到敌人控制脚本，执行方法（雷击的敌人已先被消除）
+		if (Targetenemy != null)
+			Targetenemy.BallPop();
 		//消除自己
 		Destroy(this.gameObject);
 	} 

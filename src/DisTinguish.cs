@@ -87,12 +87,12 @@ public class DisTinguish : MonoBehaviour
         }
     }
     /// <summary>
-    /// 记录绘制一次产生的点数
+    /// 记录松手时还在的点数（含未消除的前几笔），DesTroyLine 每次从前面消除一笔
     /// </summary>
     /// 
     void AddPointNum()
     {
-        PointNum.Add(currentnum);
+        PointNum.Add(LinePoss.childCount);
     }
 
     /// <summary>

@@ -79,6 +79,7 @@ public class EnemyControl : MonoBehaviour
             }
             else//烧毁
             {
+                Landed = true;
                 EnemyDestroy();
             }
         }
@@ -205,7 +206,8 @@ public class EnemyControl : MonoBehaviour
         GameControl.Instance.Bolt -= Thurnderstruck;
         for (int i = 0; i < Balloonobj.Count; i++)
         {
-            Balloonobj[i].GetComponent<Balloon>().Pop();
+            if (Balloonobj[i] != null)
+                Balloonobj[i].GetComponent<Balloon>().Pop();
         }
 
     }
@@ -216,7 +218,8 @@ public class EnemyControl : MonoBehaviour
         Landed = true;
         for (int i = 0; i < Balloonobj.Count; i++)
         {
-            Balloonobj[i].GetComponent<Balloon>().Pop();
+            if (Balloonobj[i] != null)
+                Balloonobj[i].GetComponent<Balloon>().Pop();
         }
         yield return new WaitForSeconds(0.75f);
         GameControl.Instance.BurnEnd();

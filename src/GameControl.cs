@@ -176,10 +176,12 @@ public class GameControl : MonoBehaviour {
 		options.pause = true;
 		options.resultCallback = result => {
 			Debug.Log(result.ToString());
-			PlayerPrefs.SetInt("Money", PlayerPrefs.GetInt("Money") + 50);
-			Money = PlayerPrefs.GetInt("Money");
-			TotalMoneyUpdate();
-			print("Money ============================== " + Money);
+			if(result == ShowResult.Finished){
+				PlayerPrefs.SetInt("Money", PlayerPrefs.GetInt("Money") + 50);
+				Money = PlayerPrefs.GetInt("Money");
+				TotalMoneyUpdate();
+				print("Money ============================== " + Money);
+			}
 		};
 		Advertisement.Show(null, options);
 	}
@@ -231,8 +233,8 @@ public class GameControl : MonoBehaviour {
 	
 	void InitValue()
 	{
-		//최고점수 있는지 체크
-		if(PlayerPrefs.HasKey("Score"))
+		//최고점수나 코인이 있는지 체크
+		if(PlayerPrefs.HasKey("Score") || PlayerPrefs.HasKey("Money"))
 		{
 			BestScore = PlayerPrefs.GetInt("Score");
 			Money = PlayerPrefs.GetInt("Money");
@@ -273,7 +275,7 @@ public class GameControl : MonoBehaviour {
 			string changeString, upperString;
 			changeString = tmpString[0].ToString();
 			upperString = tmpString[0].ToString().ToUpper();
-			tmpString = tmpString.Replace(changeString, upperString);
+			tmpString = upperString + tmpString.Substring(changeString.Length);
 			IconNames[i] = tmpString;
 		}
 	}

@@ -30,9 +30,9 @@ public class GoldControl : MonoBehaviour {
 	}
 	
 	void FixedUpdate(){
-		if (m_trans.position.x <= -0.66f || m_trans.position.x >= 0.66f)
+		if ((m_trans.position.x <= -0.66f && m_rigid.velocity.x < 0) || (m_trans.position.x >= 0.66f && m_rigid.velocity.x > 0))
 			m_rigid.velocity = new Vector2(-m_rigid.velocity.x, m_rigid.velocity.y);
-		if (m_trans.position.y <= -0.83f)
+		if (m_trans.position.y <= -0.83f && m_rigid.velocity.y < 0)
 			m_rigid.velocity = new Vector2(m_rigid.velocity.x, -m_rigid.velocity.y);
 	}
 	

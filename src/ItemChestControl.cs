@@ -122,6 +122,7 @@ public class ItemChestControl : MonoBehaviour {
 	IEnumerator bolt()
 	{
 		m_anim.SetBool("Thunder", true);
+		GameControl.Instance.Distinguish.OnGesturedised -= new DisTinguish.EventHandler(GuestureDown);
 		yield return new WaitForSeconds(0.5F);
 		StartCoroutine("StartDestroy");
 	}

@@ -91,7 +91,7 @@ public class GameTests
 		Assert.Equal(2, All<EnemyControl>().Length);
 		Assert.True(first.position.y < y - 0.25f);
 		foreach (Balloon b in All<Balloon>())
-			Assert.Contains(All<EnemyControl>(), e => b.transform.position.y > e.transform.position.y && Vector3.Distance(b.transform.position, e.transform.position) < 0.41f);
+			Assert.Contains(All<EnemyControl>(), e => b.transform.position.y > e.Headpos.transform.position.y + 0.1f && Vector3.Distance(b.transform.position, e.transform.position) < 0.41f);
 		Assert.Equal(2, Sprites().Count(s => s == "string"));
 	}
 
@@ -314,6 +314,23 @@ public class GameTests
 		Assert.Empty(All<EnemyControl>());
 		Assert.Equal(enemies, GameControl.score);
 		Assert.False(Game.Blend.activeSelf);
+	}
+
+	[Fact]
+	public void J9_ThunderAfterOneOfAnEnemysBalloonsPoppedStrikesTheRest()
+	{
+		GameControl.score = 21;
+		Func<Balloon, EnemyControl> owner = b => All<EnemyControl>().OrderBy(e => Vector3.Distance(e.Headpos.transform.position, b.transform.position)).First();
+		Balloon popped = null;
+		WaitUntil(() => (popped = All<Balloon>().FirstOrDefault(b => b.transform.position.y < 1f && All<Balloon>().Count(o => owner(o) == owner(b)) >= 2)) != null);
+		EnemyControl enemy = owner(popped);
+		Program.Draw(SpriteOf(popped), new float[0]);
+		WaitUntil(() => popped == null, 1);
+		Assert.True(enemy != null);
+		Game.UseItem(1);
+		Program.Wait(0.6f);
+		Assert.Empty(All<EnemyControl>());
+		WaitUntil(() => All<Balloon>().Length == 0, 1);
 	}
 
 	[Fact]

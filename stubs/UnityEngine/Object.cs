@@ -111,6 +111,7 @@ namespace UnityEngine
 
 		public T GetComponent<T>()
 		{
+			if (destroyed) throw new NullReferenceException("The GameObject " + name + " has been destroyed but is still accessed.");
 			foreach (Component c in components)
 				if (c is T) return (T)(object)c;
 			return default(T);

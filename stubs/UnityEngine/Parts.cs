@@ -41,6 +41,7 @@ namespace UnityEngine
 		public void SetBool(string name, bool value)
 		{
 			bool old;
+			if (destroyed) throw new NullReferenceException("The Animator of " + gameObject.name + " has been destroyed but is still accessed.");
 			if (bools == null) bools = new Dictionary<string, bool>();
 			if (bools.TryGetValue(name, out old) && old == value) return;
 			bools[name] = value;
