@@ -55,7 +55,7 @@ public static class Scene
 
 		var balloonObj = Make("Balloon", sprite: "");
 		balloonObj.AddComponent<Animator>().enabled = false;
-		balloonObj.AddComponent<DistanceJoint2D>().distance = 0.4f;
+		balloonObj.AddComponent<DistanceJoint2D>();
 		var balloon = balloonObj.AddComponent<Balloon>();
 		balloon.LinePrefabs = line;
 		balloon.LineStart = Make("LineStart", balloonObj.transform, 0, -0.13f);
