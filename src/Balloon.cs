@@ -59,7 +59,7 @@ public class Balloon : MonoBehaviour {
 		m_anim = GetComponent<Animator>();
 		
 		//订阅判断手势的事件
-		GameControl.Instance.Distinguish.OnGesturedised += IsPop;
+		GameControl.Instance.Distinguish.OnGestureDistinguished += IsPop;
 	}
 	void FixedUpdate()
 	{
@@ -153,7 +153,7 @@ public class Balloon : MonoBehaviour {
 		//将气球破裂的开关设置为真
 		pop = true;
 		//不考虑上面检测为成功的气球的手势名称
-		GameControl.Instance.Distinguish.OnGesturedised -= IsPop;
+		GameControl.Instance.Distinguish.OnGestureDistinguished -= IsPop;
 		//不刷新距离关节
 		m_trans.GetComponent<DistanceJoint2D>().enabled = false;
 		//播放动画

@@ -63,7 +63,7 @@ public class BubbleControl : MonoBehaviour {
 		StartCoroutine("CreateParticle");
 		
 		//订阅判断手势的事件
-		gamecontrol.Distinguish.OnGesturedised += OnGestureDown;
+		gamecontrol.Distinguish.OnGestureDistinguished += OnGestureDown;
 	}
 	
 	//形成粒子的方法
@@ -94,7 +94,7 @@ public class BubbleControl : MonoBehaviour {
 	void MoveEnd()
 	{
 		//水泡不在进行检测手势是否存在的事件
-		gamecontrol.Distinguish.OnGesturedised -= OnGestureDown;
+		gamecontrol.Distinguish.OnGestureDistinguished -= OnGestureDown;
 		//销毁水泡
 		Destroy(this.gameObject);
 	}
@@ -106,7 +106,7 @@ public class BubbleControl : MonoBehaviour {
 		{
 			// Unsubscribe before Destroy so later gestures don't reach a destroyed bubble. MoveEnd
 			// does the same.
-			gamecontrol.Distinguish.OnGesturedised -= OnGestureDown;
+			gamecontrol.Distinguish.OnGestureDistinguished -= OnGestureDown;
 			//使用水泡道具，生成给玩家的水泡道具
 			gamecontrol.UseItem(IconIndex);
 			Destroy(this.gameObject);

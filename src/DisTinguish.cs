@@ -10,9 +10,9 @@ public class DisTinguish : MonoBehaviour
     private Vector3 NextTouchPos; //下个点
     private float Timer;
     public delegate void EventHandler(string name);//委托 （delegate/event）
-    public event EventHandler OnGesturedised;  //事件
+    public event EventHandler OnGestureDistinguished;  //事件
     public GameObject LinePrefab;//线段预制体
-    private Transform LinePoss; //绘制的线的位置
+    private Transform LinePos; //绘制的线的位置
     private Vector3 CreatePos; //创建的位置
     private float Distance;
     private Vector3 LineDir;
@@ -23,7 +23,7 @@ public class DisTinguish : MonoBehaviour
     void Start()
     {
         Timer = 0;//定时器置零
-        LinePoss = GameObject.FindGameObjectWithTag("LinePos").transform;
+        LinePos = GameObject.FindGameObjectWithTag("LinePos").transform;
         PointWidth = LinePrefab.GetComponent<SpriteRenderer>().bounds.size.x;//获取点的宽度
         PointNum = new List<int>();
         GameControl.Instance.MouseUp += AddPointNum;
@@ -60,7 +60,7 @@ public class DisTinguish : MonoBehaviour
                             {
                                 CreatePos = (NextTouchPos + CurrentTouchPos) * 0.5f;
                                 GameObject newObj= Instantiate(LinePrefab, CreatePos, Quaternion.identity) as GameObject;
-                                newObj.transform.parent = LinePoss;
+                                newObj.transform.parent = LinePos;
                                 currentnum++;
                             }
                             else
@@ -74,7 +74,7 @@ public class DisTinguish : MonoBehaviour
                                     CreatePos = Vector3.Lerp(Pos1, Pos2, i / (Num - 1));
                                     //Lerp简单理解为两点间的插值
                                     GameObject newObj = Instantiate(LinePrefab, CreatePos, Quaternion.identity) as GameObject;
-                                    newObj.transform.parent = LinePoss;
+                                    newObj.transform.parent = LinePos;
                                     currentnum++;
                                 }
                             }
@@ -87,12 +87,12 @@ public class DisTinguish : MonoBehaviour
         }
     }
     /// <summary>
-    /// 记录松手时还在的点数（含未消除的前几笔），DesTroyLine 每次从前面消除一笔
+    /// 记录松手时还在的点数（含未消除的前几笔），DestroyLine 每次从前面消除一笔
     /// </summary>
     /// 
     void AddPointNum()
     {
-        PointNum.Add(LinePoss.childCount);
+        PointNum.Add(LinePos.childCount);
     }
 
     /// <summary>
@@ -103,16 +103,16 @@ public class DisTinguish : MonoBehaviour
 
     {
         Debug.Log(gestures.RecognizedTemplate.name);
-        _OnGesturedised(gestures.RecognizedTemplate.name);
+        _OnGestureDistinguished(gestures.RecognizedTemplate.name);
     }
 
     void DestroyLinePoint()
     {
-        StartCoroutine("DesTroyLine");
+        StartCoroutine("DestroyLine");
         //消除绘制的点
     }
 
-    IEnumerator DesTroyLine()
+    IEnumerator DestroyLine()
     {
         currentnum = 0;
         Timer = 0;
@@ -120,7 +120,7 @@ public class DisTinguish : MonoBehaviour
         int LineNum = PointNum[0];
         for (int i = 0; i < LineNum; i++)
         {
-            Destroy(LinePoss.GetChild(i).gameObject);
+            Destroy(LinePos.GetChild(i).gameObject);
         }
         PointNum.RemoveAt(0);
         if (PointNum.Count > 0)
@@ -133,11 +133,11 @@ public class DisTinguish : MonoBehaviour
 
     }
 
-    void _OnGesturedised(string name)
+    void _OnGestureDistinguished(string name)
     {
-        if (OnGesturedised != null)
+        if (OnGestureDistinguished != null)
         {
-            OnGesturedised(name);//要被触发的方法即为 OnGesturedised
+            OnGestureDistinguished(name);//要被触发的方法即为 OnGestureDistinguished
         }
     }
 }

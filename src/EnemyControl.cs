@@ -49,7 +49,7 @@ public class EnemyControl : MonoBehaviour
         BalloonList = GameObject.FindGameObjectWithTag("BalloonList");
         IsFalling = false;
         SpriteIndexs = new List<int>();
-        GameControl.Instance.Bolt += Thurnderstruck;
+        GameControl.Instance.Bolt += Thunderstruck;
     }
 
     void Start()
@@ -138,7 +138,7 @@ public class EnemyControl : MonoBehaviour
         {
             Instantiate(MoneyPrefab, m_trans.position, Quaternion.identity);
         }
-        GameControl.Instance.Bolt -= Thurnderstruck;
+        GameControl.Instance.Bolt -= Thunderstruck;
         Destroy(gameObject);
 
     }
@@ -199,11 +199,11 @@ public class EnemyControl : MonoBehaviour
                 m_anim.SetBool("Pop", true);//enemy播放爆炸动画
             }
     }
-    void Thurnderstruck()
+    void Thunderstruck()
     {
         m_anim.SetBool("Thunder", true);
         IsFalling = true;
-        GameControl.Instance.Bolt -= Thurnderstruck;
+        GameControl.Instance.Bolt -= Thunderstruck;
         for (int i = 0; i < Balloonobj.Count; i++)
         {
             if (Balloonobj[i] != null)

@@ -33,12 +33,12 @@ public class Enemyparticle : MonoBehaviour
 
         StartCoroutine(StartRotate(Anglespeed));
         int Symbol = Random.Range(0, 2);
-        float Gaperspeed=1;
+        float Direction=1;
         if(Symbol==0)
         {
-            Gaperspeed=-1;
+            Direction=-1;
         }
-        float MoveSpeed = Gaperspeed * Random.Range(0f, 0.5f) * Velocity;
+        float MoveSpeed = Direction * Random.Range(0f, 0.5f) * Velocity;
         StartCoroutine(StartMove(MoveSpeed));
         float speed = Random.Range(0.85f, 1f);
 

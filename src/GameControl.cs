@@ -60,7 +60,7 @@ public class GameControl : MonoBehaviour {
 	public static GameState gamestate = GameState.Playing;
 	
 	int _hideAdd;
-	private static Dictionary<string, GoogleMobileAdBanner> _registerdBanners;
+	private static Dictionary<string, GoogleMobileAdBanner> _registeredBanners;
 	private static System.Action<ShowResult> tw;
 	public GADBannerSize size = GADBannerSize.SMART_BANNER;
 	public TextAnchor anchor = TextAnchor.LowerCenter;
@@ -107,15 +107,15 @@ public class GameControl : MonoBehaviour {
 	
 	public void ShowBanner()
 	{
-		if (registerdBanners.ContainsKey(sceneBannerId))
+		if (registeredBanners.ContainsKey(sceneBannerId))
 		{
-			GoogleMobileAdBanner zma = registerdBanners[sceneBannerId];
-			if (zma.IsLoaded){
-				if (!zma.IsOnScreen){
-					zma.Show();
+			GoogleMobileAdBanner banner = registeredBanners[sceneBannerId];
+			if (banner.IsLoaded){
+				if (!banner.IsOnScreen){
+					banner.Show();
 				}
 			}else{
-				zma.ShowOnLoad = true;
+				banner.ShowOnLoad = true;
 			}
 		}
 	}
@@ -128,39 +128,39 @@ public class GameControl : MonoBehaviour {
 	
 	public void ShowBannerSmall()
 	{
-		GoogleMobileAdBanner zma;
-		if (registerdBanners.ContainsKey(sceneBannerId))
+		GoogleMobileAdBanner banner;
+		if (registeredBanners.ContainsKey(sceneBannerId))
 		{
-			zma = registerdBanners[sceneBannerId];
+			banner = registeredBanners[sceneBannerId];
 		}
 		else
 		{
-			zma = SA_Singleton<AndroidAdMobController>.instance.CreateAdBanner (anchor, size);
-			registerdBanners.Add(sceneBannerId, zma);
+			banner = SA_Singleton<AndroidAdMobController>.instance.CreateAdBanner (anchor, size);
+			registeredBanners.Add(sceneBannerId, banner);
 		}
 	}
 	
 	public void HideBannerSmall()
 	{
-		if (registerdBanners.ContainsKey(sceneBannerId))
+		if (registeredBanners.ContainsKey(sceneBannerId))
 		{
-			GoogleMobileAdBanner zma = registerdBanners[sceneBannerId];
-			if (zma.IsLoaded){
-				if (zma.IsOnScreen){
-					zma.Hide();
+			GoogleMobileAdBanner banner = registeredBanners[sceneBannerId];
+			if (banner.IsLoaded){
+				if (banner.IsOnScreen){
+					banner.Hide();
 				}
 			}else{
-				zma.ShowOnLoad = false;
+				banner.ShowOnLoad = false;
 			}
 		}
 	}
-	public static Dictionary<string, GoogleMobileAdBanner> registerdBanners{
+	public static Dictionary<string, GoogleMobileAdBanner> registeredBanners{
 		get{
-			if(_registerdBanners == null)
+			if(_registeredBanners == null)
 			{
-				_registerdBanners = new Dictionary<string, GoogleMobileAdBanner>();
+				_registeredBanners = new Dictionary<string, GoogleMobileAdBanner>();
 			}
-			return _registerdBanners;
+			return _registeredBanners;
 		}
 	}
 	void CheckHideAdd()
@@ -484,7 +484,7 @@ public class GameControl : MonoBehaviour {
 		}
 
 		//자리수 * (width/2) 만큼 왼쪽으로 이동
-		float posCoit = -((DigitNum - 1) * 0.5F * Width);
+		float StartX = -((DigitNum - 1) * 0.5F * Width);
 		for(int i = 0; i < DigitNum; i++)
 		{
 			Num = new GameObject("Num" + i.ToString());
@@ -495,7 +495,7 @@ public class GameControl : MonoBehaviour {
 			sprite.height = atlas.GetSprite(sprite.spriteName).height;
 
 			Num.transform.parent = TotalMoney;
-			Num.transform.localPosition = new Vector3(posCoit + (i * Width), 152F, 0f);
+			Num.transform.localPosition = new Vector3(StartX + (i * Width), 152F, 0f);
 			Num.transform.localScale = new Vector3(1F, 1F, 1F);
 		}
 		print ("-----------Total Money = " + Money);

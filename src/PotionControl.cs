@@ -27,7 +27,7 @@ public class PotionControl : MonoBehaviour {
 		m_trans.FindChild("Icon").GetComponent<SpriteRenderer>().sprite = GameControl.Instance.BubbleIcons[IconIndex];
 		IconName = GameControl.Instance.ItemNames[IconIndex];
 		
-		GameControl.Instance.Distinguish.OnGesturedised += OnGestureDown;
+		GameControl.Instance.Distinguish.OnGestureDistinguished += OnGestureDown;
 	}
 	
 	void FixedUpdate()
@@ -35,7 +35,7 @@ public class PotionControl : MonoBehaviour {
 		m_trans.Translate(Dir * MoveSpeed * Time.deltaTime);
 		
 		if(Mathf.Abs(m_trans.position.x) >= 1f){
-			GameControl.Instance.Distinguish.OnGesturedised -= OnGestureDown;
+			GameControl.Instance.Distinguish.OnGestureDistinguished -= OnGestureDown;
 			Destroy(gameObject);
 		}
 	}
@@ -43,7 +43,7 @@ public class PotionControl : MonoBehaviour {
 	void OnGestureDown(string gesturename)
 	{
 		if(gesturename == IconName){
-			GameControl.Instance.Distinguish.OnGesturedised -= OnGestureDown;
+			GameControl.Instance.Distinguish.OnGestureDistinguished -= OnGestureDown;
 			GameControl.Instance.UseItem(IconIndex);
 			Destroy(gameObject);
 		}

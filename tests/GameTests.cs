@@ -15,7 +15,7 @@ public class GameTests
 		Console.SetOut(TextWriter.Null);
 		PlayerPrefs.DeleteAll();
 		GooglePlayManager.instance.scores.Clear();
-		GameControl.registerdBanners.Clear();
+		GameControl.registeredBanners.Clear();
 		GameControl.gamestate = GameState.Playing;
 		Time.timeScale = 1;
 		Engine.quit = false;
@@ -443,13 +443,13 @@ public class GameTests
 	public void J14_TheBannerShowsAtEachGameOverAndHidesAtTheNextStart()
 	{
 		Land();
-		GoogleMobileAdBanner banner = GameControl.registerdBanners.Values.Single();
+		GoogleMobileAdBanner banner = GameControl.registeredBanners.Values.Single();
 		Assert.True(banner.IsOnScreen);
 		Press("ReplayDown");
 		Assert.False(banner.IsOnScreen);
 		Land();
 		Assert.True(banner.IsOnScreen);
-		Assert.Single(GameControl.registerdBanners);
+		Assert.Single(GameControl.registeredBanners);
 	}
 
 	[Fact]
@@ -459,7 +459,7 @@ public class GameTests
 		Restart(1);
 		Land();
 		Assert.False(Game._RemoveAdd.activeSelf);
-		Assert.Empty(GameControl.registerdBanners);
+		Assert.Empty(GameControl.registeredBanners);
 	}
 
 	[Fact]
