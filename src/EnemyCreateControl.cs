@@ -151,19 +151,16 @@ public class EnemyCreateControl : MonoBehaviour
     {
         int tmp = Random.Range(0, 2);
         Vector3 tmppos=Vector3.zero;
-        int tmpps=0;
         if (tmp == 0)
         {
             tmppos = new Vector3(-0.85f, 0.6f,0);
-            tmpps = 0;
         }
         else
         {
             tmppos = new Vector3(0.85f, 0.6f, 0);
-            tmpps = 1;
         }
         GameObject newObj = Instantiate(ItemChest, tmppos, Quaternion.identity) as GameObject;
-        newObj.GetComponent<ItemChestControl>().InitValues(tmpps);
+        newObj.GetComponent<ItemChestControl>().InitValues(tmp);
     }
 
     void CreatePotion()

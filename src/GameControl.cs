@@ -241,7 +241,7 @@ public class GameControl : MonoBehaviour {
 			
 			//저장된 아이템일경우 생성하도록
 			for(int i = 0; i < ItemNames.Length; i++){
-				if(PlayerPrefs.GetString(ItemNames[i].ToString()) == "true"){
+				if(PlayerPrefs.GetString(ItemNames[i]) == "true"){
 					CanCreateItemIndex.Add(i);
 					m_shop.Owned[i] = true;
 				}
@@ -268,15 +268,8 @@ public class GameControl : MonoBehaviour {
 		int Length = "item_chesticon_".Length;
 		IconNames = new string[Icons.Length];
 		for(int i=0; i<Icons.Length; ++i){
-			string tmpString;
-			tmpString = Icons[i].name.ToString();
-			tmpString = tmpString.Remove(0, Length);
-
-			string changeString, upperString;
-			changeString = tmpString[0].ToString();
-			upperString = tmpString[0].ToString().ToUpper();
-			tmpString = upperString + tmpString.Substring(changeString.Length);
-			IconNames[i] = tmpString;
+			string tmpString = Icons[i].name.Remove(0, Length);
+			IconNames[i] = tmpString[0].ToString().ToUpper() + tmpString.Substring(1);
 		}
 	}
 	

@@ -26,7 +26,7 @@ public class ItemChestControl : MonoBehaviour {
 	}
 	
 	void Start () {
-		GameControl.Instance.Distinguish.OnGestureDistinguished += new DisTinguish.EventHandler(GestureDown);
+		GameControl.Instance.Distinguish.OnGestureDistinguished += GestureDown;
 	}
 
 	public void InitValues(int dir)
@@ -52,7 +52,7 @@ public class ItemChestControl : MonoBehaviour {
 			m_trans.Translate(Dir * MoveSpeed * Time.deltaTime);
 			
 			if((Dir.x == 1 && m_trans.position.x >= 0.72f) || (Dir.x == -1 && m_trans.position.x <= -0.72f))
-				GameControl.Instance.Distinguish.OnGestureDistinguished -= new DisTinguish.EventHandler(GestureDown);
+				GameControl.Instance.Distinguish.OnGestureDistinguished -= GestureDown;
 			
 			if(Mathf.Abs(m_trans.position.x) >= 1f)
 				Destroy(gameObject);
@@ -94,7 +94,7 @@ public class ItemChestControl : MonoBehaviour {
 	IEnumerator StartDestroy()
 	{
 		m_anim.SetBool("Dead", true);
-		GameControl.Instance.Distinguish.OnGestureDistinguished -= new DisTinguish.EventHandler(GestureDown);
+		GameControl.Instance.Distinguish.OnGestureDistinguished -= GestureDown;
 		//pop된 Effect 표시
 		for(int i = 0; i < GameControl.Instance.ItemChestBody.Length; i++){
 			GameObject go = Instantiate(Particles, m_trans.position, Quaternion.identity) as GameObject;
@@ -122,7 +122,7 @@ public class ItemChestControl : MonoBehaviour {
 	IEnumerator bolt()
 	{
 		m_anim.SetBool("Thunder", true);
-		GameControl.Instance.Distinguish.OnGestureDistinguished -= new DisTinguish.EventHandler(GestureDown);
+		GameControl.Instance.Distinguish.OnGestureDistinguished -= GestureDown;
 		yield return new WaitForSeconds(0.5F);
 		StartCoroutine("StartDestroy");
 	}
