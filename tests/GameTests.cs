@@ -62,7 +62,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J1_StartLoadsTheArtAndWhatAnEarlierRunKept()
+	public void StartLoadsTheArtAndWhatAnEarlierRunKept()
 	{
 		PlayerPrefs.SetInt("Score", 7);
 		PlayerPrefs.SetInt("Money", 12);
@@ -82,7 +82,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J2_EnemiesComeEvery3sAndSinkWithTheirBalloonsOnStrings()
+	public void EnemiesComeEvery3sAndSinkWithTheirBalloonsOnStrings()
 	{
 		Program.Wait(1.1f);
 		Transform first = All<EnemyControl>().Single().transform;
@@ -96,7 +96,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J2_PastScore20DarkAndBigEnemiesCome()
+	public void PastScore20DarkAndBigEnemiesCome()
 	{
 		GameControl.score = 21;
 		bool dark = false, big = false;
@@ -111,7 +111,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J2_UpToScore20NoDarkOrBigEnemyAndNeverMoreThan4Up()
+	public void UpToScore20NoDarkOrBigEnemyAndNeverMoreThan4Up()
 	{
 		GameControl.score = 20;
 		int most = 0;
@@ -126,7 +126,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J3_AStrokeLeavesDotsThatVanish02sAfterRelease()
+	public void AStrokeLeavesDotsThatVanish02sAfterRelease()
 	{
 		Program.Draw("99", new float[] { 260, 600, 360, 600, 460, 600 });
 		Transform dots = GameObject.FindGameObjectWithTag("LinePos").transform;
@@ -144,7 +144,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J4_DrawingALowBalloonPopsItAndExplodesItsEnemy()
+	public void DrawingALowBalloonPopsItAndExplodesItsEnemy()
 	{
 		Balloon balloon = LowBalloon();
 		EnemyControl enemy = All<EnemyControl>().OrderBy(e => Math.Abs(e.transform.position.x - balloon.transform.position.x)).First();
@@ -160,7 +160,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J4_AGestureMatchingNoLowBalloonPopsNothing()
+	public void AGestureMatchingNoLowBalloonPopsNothing()
 	{
 		Program.Wait(1.1f);
 		Balloon high = All<Balloon>().Single();
@@ -175,7 +175,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J5_ALandingEnemyEndsTheGame()
+	public void ALandingEnemyEndsTheGame()
 	{
 		Land(5);
 		Assert.Contains("fire", Sprites());
@@ -190,7 +190,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J5_TheBestScoreIsReplacedOnlyByAHigherOne()
+	public void TheBestScoreIsReplacedOnlyByAHigherOne()
 	{
 		PlayerPrefs.SetInt("Score", 50);
 		Restart(1);
@@ -213,7 +213,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J6_DrawingAChestsIconOpensIt()
+	public void DrawingAChestsIconOpensIt()
 	{
 		ItemChestControl chest = Chest(2);
 		Program.Draw(Gesture(chest), new float[0]);
@@ -225,7 +225,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J6_Gesture01StrikesAChestAndOnePastTheEdgeIsDeafThenGone()
+	public void Gesture01StrikesAChestAndOnePastTheEdgeIsDeafThenGone()
 	{
 		ItemChestControl chest = Chest(2);
 		Program.Draw("01", new float[0]);
@@ -254,7 +254,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J7_ABubbleFollowsItsPathAndItsGestureUsesItsItem()
+	public void ABubbleFollowsItsPathAndItsGestureUsesItsItem()
 	{
 		BubbleControl bubble = Bubble(0);
 		Assert.Equal("11", SpriteOf(bubble.transform.FindChild("Icon")));
@@ -268,7 +268,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J7_ABubbleGoesAtItsPathsEnd()
+	public void ABubbleGoesAtItsPathsEnd()
 	{
 		BubbleControl bubble = Bubble(0);
 		Vector3 last = bubble.transform.position;
@@ -277,7 +277,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J8_APotionCrossesFromItsSideAndItsGestureUsesItsItem()
+	public void APotionCrossesFromItsSideAndItsGestureUsesItsItem()
 	{
 		GameControl.score = 21;
 		Game.CanCreateItemIndex.Add(2);
@@ -294,7 +294,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J9_SlowDownHalvesTimeFor3sAndThunderExplodesEveryEnemy()
+	public void SlowDownHalvesTimeFor3sAndThunderExplodesEveryEnemy()
 	{
 		Program.Wait(4.2f);
 		Game.UseItem(0);
@@ -317,7 +317,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J9_ThunderAfterOneOfAnEnemysBalloonsPoppedStrikesTheRest()
+	public void ThunderAfterOneOfAnEnemysBalloonsPoppedStrikesTheRest()
 	{
 		GameControl.score = 21;
 		Func<Balloon, EnemyControl> owner = b => All<EnemyControl>().OrderBy(e => Vector3.Distance(e.Headpos.transform.position, b.transform.position)).First();
@@ -334,7 +334,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J9_BurnKeepsALandingEnemyFromEndingTheGameOnce()
+	public void BurnKeepsALandingEnemyFromEndingTheGameOnce()
 	{
 		Program.Wait(1.1f);
 		EnemyControl first = All<EnemyControl>().Single();
@@ -350,7 +350,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J10_PauseResumeReplayAndQuit()
+	public void PauseResumeReplayAndQuit()
 	{
 		Program.Wait(1.5f);
 		Transform enemy = All<EnemyControl>().Single().transform;
@@ -377,7 +377,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J10_MenuOnTheGameOverPanelQuits()
+	public void MenuOnTheGameOverPanelQuits()
 	{
 		Land();
 		Press("MenuDown");
@@ -385,7 +385,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J11_TheShopSellsAnItemThatOutlastsTheRun()
+	public void TheShopSellsAnItemThatOutlastsTheRun()
 	{
 		Land(3);
 		Press("ShowUnityAdd");
@@ -409,7 +409,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J11_TheShopRefusesAnOwnedItemAndOneTheCoinsDontCover()
+	public void TheShopRefusesAnOwnedItemAndOneTheCoinsDontCover()
 	{
 		GameControl.Money = 70;
 		Press("BuyDown", 0);
@@ -421,7 +421,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J12_ARewardedAdGives50Coins()
+	public void ARewardedAdGives50Coins()
 	{
 		Assert.True(Game.showUnityAdd.activeSelf);
 		Press("ShowUnityAdd");
@@ -430,7 +430,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J13_TheLeaderboardShowsTheBestScoreSentAtGameOver()
+	public void TheLeaderboardShowsTheBestScoreSentAtGameOver()
 	{
 		Land(4);
 		var log = new StringWriter();
@@ -440,7 +440,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J14_TheBannerShowsAtEachGameOverAndHidesAtTheNextStart()
+	public void TheBannerShowsAtEachGameOverAndHidesAtTheNextStart()
 	{
 		Land();
 		GoogleMobileAdBanner banner = GameControl.registeredBanners.Values.Single();
@@ -453,7 +453,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J14_WithAdsRemovedTheRemoveAdsButtonHidesInstead()
+	public void WithAdsRemovedTheRemoveAdsButtonHidesInstead()
 	{
 		PlayerPrefs.SetInt("CheckHideAddSpiderTouch", 1);
 		Restart(1);
@@ -463,7 +463,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J15_ExplosionCoinsDebrisAndBubbleParticlesEnd()
+	public void ExplosionCoinsDebrisAndBubbleParticlesEnd()
 	{
 		BubbleControl bubble = Bubble(0);
 		Transform particle = All<Bubblepar>().Single().transform;
@@ -489,7 +489,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J16_TheSkyScrollsMakingTheNextPieceAndRemovingThePassedOne()
+	public void TheSkyScrollsMakingTheNextPieceAndRemovingThePassedOne()
 	{
 		HorizontalScroll first = All<HorizontalScroll>().Single();
 		float x = first.transform.localPosition.x;
@@ -502,7 +502,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J17_TheViewportCameraFitsItsMarkers()
+	public void TheViewportCameraFitsItsMarkers()
 	{
 		Camera camera = All<UIViewport>().Single().GetComponent<Camera>();
 		Assert.Equal(new[] { 0, 0.75, 1, 0.25 }, new[] { camera.rect.x, camera.rect.y, camera.rect.width, camera.rect.height }.Select(f => Math.Round(f, 3)));
